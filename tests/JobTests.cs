@@ -215,10 +215,11 @@ public class JobTests
         var player = ScriptOnPlayer.instance;
         foreach (var (stop, n) in new[] { ("BusStop1", 0), ("BusStop2", 1), ("BusStop3", 2) })
         {
+            var camera = new[] { people.CameraStopPointOne, people.CameraStopPointTwo, people.CameraStopPointThree }[n];
             Do($"enter School_Bus {stop}");
-            Assert.True(new[] { people.CameraStopPointOne, people.CameraStopPointTwo, people.CameraStopPointThree }[n].activeSelf);
-            Assert.True(new[] { people.Point2, people.Point3, people.Point4 }[n].activeSelf);
+            Assert.True(camera.activeSelf && new[] { people.Point2, people.Point3, people.Point4 }[n].activeSelf);
             Do("wait 1.1", $"enter {people.CharactorObject[n].name} BusDoor", "wait 6");
+            Assert.False(camera.activeSelf);
             Assert.Equal(people.ColliderOf_Door.position, people.agent[n].destination);
             Assert.Equal(Bus.transform, people.CharactorObject[n].transform.parent);
             Assert.False(people.CharactorObject[n].activeSelf);
