@@ -128,7 +128,8 @@ public static class Scenes
         people.Point3 = Make("Point3", false);
         people.Point4 = Make("Point4", false);
 
-        Add<CameraTarget>("Camera").m_TargetOffset = bus.transform;
-        GameObject.Find("Camera").transform.position = new Vector3(0, 10, -20);
+        var camera = Add<CameraTarget>("Camera");
+        camera.m_TargetOffset = bus.transform;
+        camera.transform.position = new Vector3(0, 10, -20);
     }
 }

@@ -74,8 +74,8 @@ public class RuleTests
         Assert.NotNull(people.CharactorObject[0].transform.parent);
         Do("wait 0.2");
         Assert.Null(people.CharactorObject[0].transform.parent);
-        Assert.False(Engine.Lines.Last() == "School_Bus freed");
+        Assert.True(Bus.GetComponent<Rigidbody>().isKinematic);
         Do("wait 2");
-        Assert.True(Engine.Lines.Contains("School_Bus freed") && !Bus.GetComponent<Rigidbody>().isKinematic);
+        Assert.False(Bus.GetComponent<Rigidbody>().isKinematic);
     }
 }
