@@ -31,6 +31,8 @@ public class AdsManager : MonoBehaviour
             instance = this;
             DontDestroyOnLoad(instance);
         }
+        else
+            Destroy(gameObject);
     }
     /// <summary>
     /// The interstitial is created here but never loaded, so the first ShowInterstitialAds call
@@ -140,6 +142,8 @@ public class AdsManager : MonoBehaviour
     //Top Banner
     public void LoadTopBannerAds()
     {
+        if (MyBannerAdsTop != null)
+            MyBannerAdsTop.Destroy();
         MyBannerAdsTop = new BannerView(BannerAds, AdSize.Banner, AdPosition.Top);
         AdRequest request = new AdRequest.Builder().Build();
         MyBannerAdsTop.LoadAd(request);
@@ -161,6 +165,8 @@ public class AdsManager : MonoBehaviour
     //Buttom Banner
     public void LoadBottomBannerAds()
     {
+        if (MyBannerAdsButtom != null)
+            MyBannerAdsButtom.Destroy();
         MyBannerAdsButtom = new BannerView(BannerAds, AdSize.Banner, AdPosition.Bottom);
         AdRequest request = new AdRequest.Builder().Build();
         MyBannerAdsButtom.LoadAd(request);
@@ -178,6 +184,8 @@ public class AdsManager : MonoBehaviour
     //TopRight Banner
     public void LoadTopRightBannerAds()
     {
+        if (MyBannerAdsTopRight != null)
+            MyBannerAdsTopRight.Destroy();
         MyBannerAdsTopRight = new BannerView(BannerAds, AdSize.Banner, AdPosition.TopRight);
         AdRequest request = new AdRequest.Builder().Build();
         MyBannerAdsTopRight.LoadAd(request);
@@ -195,6 +203,8 @@ public class AdsManager : MonoBehaviour
     //TopLeft Banner
     public void LoadTopLeftBannerAds()
     {
+        if (MyBannerAdsTopLeft != null)
+            MyBannerAdsTopLeft.Destroy();
         MyBannerAdsTopLeft = new BannerView(BannerAds, AdSize.Banner, AdPosition.TopLeft);
         AdRequest request = new AdRequest.Builder().Build();
         MyBannerAdsTopLeft.LoadAd(request);
@@ -212,6 +222,8 @@ public class AdsManager : MonoBehaviour
     //ButtomRight Banner
     public void LoadBottomRightBannerAds()
     {
+        if (MyBannerAdsButtomRight != null)
+            MyBannerAdsButtomRight.Destroy();
         // The bottom corners use MediumRectangle, unlike the standard Banner size at the other
         // positions.
         MyBannerAdsButtomRight = new BannerView(BannerAds, AdSize.MediumRectangle, AdPosition.BottomRight);
@@ -231,6 +243,8 @@ public class AdsManager : MonoBehaviour
     //ButtomLeft Banner
     public void LoadBottomLeftBannerAds()
     {
+        if (MyBannerAdsButtomLeft != null)
+            MyBannerAdsButtomLeft.Destroy();
         MyBannerAdsButtomLeft = new BannerView(BannerAds, AdSize.MediumRectangle, AdPosition.BottomLeft);
         AdRequest request = new AdRequest.Builder().Build();
         MyBannerAdsButtomLeft.LoadAd(request);

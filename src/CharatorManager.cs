@@ -68,7 +68,7 @@ public class CharatorManager : MonoBehaviour
         {
             agent[1].destination = ColliderOf_Door.position;
             animimation[1].Play("walk");
-            flag1 = true;
+            flag2 = true;
         }
         if (flag3 == false && ScriptOnPlayer.instance.i == 3)
         {

@@ -210,6 +210,7 @@ public class GameManager : MonoBehaviour
     public void restartMethod()
     {
         TapButtonSound.Play();
+        Time.timeScale = 1;
         Application.LoadLevel("GamePlay");
         AdsManager.instance.ShowInterstitialAds();
     }
@@ -217,6 +218,7 @@ public class GameManager : MonoBehaviour
     public void MainMenuMethod()
     {
         TapButtonSound.Play();
+        Time.timeScale = 1;
         Application.LoadLevel("Mainmenu");
         AdsManager.instance.ShowInterstitialAds();
     }
@@ -225,6 +227,7 @@ public class GameManager : MonoBehaviour
     {
         TapButtonSound.Play();
         School_Bus.GetComponent<Rigidbody>().isKinematic = false;
+        Time.timeScale = 1;
         Application.LoadLevel("LevelSelection");
         AdsManager.instance.ShowInterstitialAds();
     }

@@ -164,6 +164,7 @@ public class ScriptOnPlayer : MonoBehaviour
     {
          
         DoorAnim.enabled = true;
+        DoorAnim.runtimeAnimatorController = DoorOpen;
         Invoke("Delay_for_calling", 1f);
     }
     void Delay_for_calling()

@@ -45,6 +45,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => loaded = AdUnit.Load(ad, adUnitId);
         public void Show() { if (loaded) Engine.Print($"{ad} shown"); }
         public void Hide() => Engine.Print($"{ad} hidden");
+        public void Destroy() => Engine.Print($"{ad} destroyed");
     }
 
     public class InterstitialAd

@@ -161,6 +161,15 @@ namespace UnityEngine
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
 
+        /// <summary>Destroys a GameObject with its children at once; the engine waits for the frame's end.</summary>
+        public static void Destroy(Object target)
+        {
+            var go = (GameObject)target;
+            foreach (var child in Engine.objects.Where(o => o.transform.parent == go.transform).ToList()) Destroy(child);
+            Engine.objects.Remove(go);
+            go.Destroy();
+        }
+
         public static void DontDestroyOnLoad(Object target) =>
             Engine.Keep(target as GameObject ?? ((Component)target).gameObject);
     }

@@ -183,8 +183,9 @@ public class JobTests
         foreach (var (method, scene) in new[] { ("restartMethod", "GamePlay"), ("ok", "GamePlay"), ("LevelSelectionMethod", "LevelSelection"), ("MainMenuMethod", "Mainmenu") })
         {
             int before = Saw($"scene {scene} opened");
-            Do($"tap GameManager {method}");
+            Do("tap GameManager PauseMethod", $"tap GameManager {method}");
             Assert.Equal(before + 1, Saw($"scene {scene} opened"));
+            Assert.Equal(1, Time.timeScale);
             if (scene == "LevelSelection") Do("tap levelSelection Level_btn 0");
         }
     }
@@ -267,6 +268,7 @@ public class JobTests
         }
         Do("wait 4");
         Assert.True(GameManager.instance.CompeletePanel.activeSelf);
+        Assert.Equal(3, Saw("School_Bus animator plays DoorOpen"));
     }
 
     [Fact]
@@ -325,8 +327,8 @@ public class JobTests
     {
         foreach (var (method, position) in new[] { ("Top", "Top"), ("Buttom", "Bottom"), ("TopLeft", "TopLeft"), ("TopRight", "TopRight"), ("BottomLeft", "BottomLeft"), ("ButtomRight", "BottomRight") })
         {
-            Do($"tap AdsManager Show{method}BannerAds", $"tap AdsManager Hide{method}BannerAds");
-            Assert.Equal(new[] { $"banner {position} loaded", $"banner {position} shown", $"banner {position} hidden" }, Engine.Lines.TakeLast(3));
+            Do($"tap AdsManager Show{method}BannerAds", $"tap AdsManager Show{method}BannerAds", $"tap AdsManager Hide{method}BannerAds");
+            Assert.Equal(new[] { $"banner {position} destroyed", $"banner {position} loaded", $"banner {position} shown", $"banner {position} hidden" }, Engine.Lines.TakeLast(4));
         }
     }
 
