@@ -9,7 +9,7 @@ using DG.Tweening;
 /// </summary>
 public class CharactorScript : MonoBehaviour
 {
-    bool flag0 = false , flag1 = false , flag2 = false ,flag4 = false ;
+    bool BusStopFlag1 = false , BusStopFlag2 = false , BusStopFlag3 = false ,BusStopFlag = false ;
 
 
     public static   CharactorScript instance;
@@ -40,9 +40,9 @@ public class CharactorScript : MonoBehaviour
 
     void delay_For_Start()
     {
-        // j == 1 is the first stop, where all three characters board at once. flag4 stops this
-        // from repeating on later door contacts.
-        if (flag4 ==false && ScriptOnPlayer.instance.j == 1)
+        // j == 1 is the first stop, where all three characters board at once. BusStopFlag stops
+        // this from repeating on later door contacts.
+        if (BusStopFlag ==false && ScriptOnPlayer.instance.j == 1)
         {
             CharatorManager.instance.CharactorObject[0].transform.parent = ScriptOnPlayer.instance.SchoolBus.transform;
             CharatorManager.instance.CharactorObject[0].SetActive(false);
@@ -51,27 +51,27 @@ public class CharactorScript : MonoBehaviour
 
             CharatorManager.instance.CharactorObject[2].transform.parent = ScriptOnPlayer.instance.SchoolBus.transform;
             CharatorManager.instance.CharactorObject[2].SetActive(false);
-            flag4 = true;
+            BusStopFlag = true;
         }
         // At numbered stops i = 1..3, only the character with matching index i-1 boards, once
         // each.
-        if (ScriptOnPlayer.instance.i == 1&&!flag0)
+        if (ScriptOnPlayer.instance.i == 1&&!BusStopFlag1)
         {
             CharatorManager.instance.CharactorObject[0].transform.parent = ScriptOnPlayer.instance.SchoolBus.transform;
             CharatorManager.instance.CharactorObject[0].SetActive(false);
-            flag0 = true;
+            BusStopFlag1 = true;
         }
-        if (ScriptOnPlayer.instance.i == 2&&!flag1)
+        if (ScriptOnPlayer.instance.i == 2&&!BusStopFlag2)
         {
             CharatorManager.instance.CharactorObject[1].transform.parent = ScriptOnPlayer.instance.SchoolBus.transform;
             CharatorManager.instance.CharactorObject[1].SetActive(false);
-            flag1 = true;
+            BusStopFlag2 = true;
         }
-        if (ScriptOnPlayer.instance.i == 3&&!flag2)
+        if (ScriptOnPlayer.instance.i == 3&&!BusStopFlag3)
         {
             CharatorManager.instance.CharactorObject[2].transform.parent = ScriptOnPlayer.instance.SchoolBus.transform;
             CharatorManager.instance.CharactorObject[2].SetActive(false);
-            flag2 = true;
+            BusStopFlag3 = true;
         }
     }
 

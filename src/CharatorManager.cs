@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class CharatorManager : MonoBehaviour
 {
-    bool flag1 = false, flag2 = false, flag3 = false , flag4 = false;
+    bool BusStopFlag1 = false, BusStopFlag2 = false, BusStopFlag3 = false , BusStopFlag = false;
 
 
     public NavMeshAgent[] agent;
@@ -47,7 +47,7 @@ public class CharatorManager : MonoBehaviour
     /// index i-1.
     /// </summary>
     public void Walk_And_Idle_Of_Buy_From_Start()
-    {if (flag4 ==false&& ScriptOnPlayer.instance.j == 1)
+    {if (BusStopFlag ==false&& ScriptOnPlayer.instance.j == 1)
         {
             agent[0].destination = ColliderOf_Door.position;
             animimation[0].Play("walk");
@@ -55,27 +55,27 @@ public class CharatorManager : MonoBehaviour
             animimation[1].Play("walk"); 
             agent[2].destination = ColliderOf_Door.position;
             animimation[2].Play("walk");
-            flag4 = true;
+            BusStopFlag = true;
         }
-        if (flag1 == false && ScriptOnPlayer.instance.i == 1)
+        if (BusStopFlag1 == false && ScriptOnPlayer.instance.i == 1)
         {
             agent[0].destination = ColliderOf_Door.position;
             animimation[0].Play("walk");
 
-            flag1 = true;
+            BusStopFlag1 = true;
         }
-        if (flag2 == false && ScriptOnPlayer.instance.i == 2)
+        if (BusStopFlag2 == false && ScriptOnPlayer.instance.i == 2)
         {
             agent[1].destination = ColliderOf_Door.position;
             animimation[1].Play("walk");
-            flag2 = true;
+            BusStopFlag2 = true;
         }
-        if (flag3 == false && ScriptOnPlayer.instance.i == 3)
+        if (BusStopFlag3 == false && ScriptOnPlayer.instance.i == 3)
         {
             agent[2].destination = ColliderOf_Door.position;
             animimation[2].Play("walk");
 
-            flag3 = true;
+            BusStopFlag3 = true;
         }
     }
     /// <summary>

@@ -9,7 +9,7 @@ public class ScriptOnPlayer : MonoBehaviour
     /// <summary>
     /// Each flag makes its trigger act only once per scene load.
     /// </summary>
-    bool flag = false, endFlag = false, BusStopFlag1 = false, BusStopFlag2 = false, BusStopFlag3 = false, endFlagSecond = false, endFlagThird = false, endFlagOne = false;
+    bool BusStopFlag = false, endFlag = false, BusStopFlag1 = false, BusStopFlag2 = false, BusStopFlag3 = false, endFlagSecond = false, endFlagThird = false, endFlagOne = false;
     public bool flag_Of_Level_Compel = false;
     public GameObject SchoolBus,StopPointOne,StopPointTwo,StopPointThree;
     public Transform BusDoor;
@@ -49,7 +49,7 @@ public class ScriptOnPlayer : MonoBehaviour
             Invoke("Delay_Advice", 3f);
 
         }
-        if (other.tag == "BusStop" && flag == false)
+        if (other.tag == "BusStop" && BusStopFlag == false)
         {
             DoorAnim.enabled = true;
             j = 1;
@@ -63,7 +63,7 @@ public class ScriptOnPlayer : MonoBehaviour
             CharatorManager.instance.camera_see_delay();
             CharatorManager.instance.Point2.SetActive(true);
             Invoke("Delay_For_Close_Stop", 7);
-            flag = true;
+            BusStopFlag = true;
         }
         if (other.tag == "DestinationPoint" && endFlag == false)
         {
