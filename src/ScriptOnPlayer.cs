@@ -174,7 +174,7 @@ public class ScriptOnPlayer : MonoBehaviour
         if (j == 5)
         {
             CharatorManager.instance.Walk_And_Idle_Of_Buy_to_Destination();
-            if (flag_Of_Level_Compel = true)
+            if (flag_Of_Level_Compel)
             {
                 Invoke("DelayForLevelCompelete", 10f);
             }
@@ -186,7 +186,7 @@ public class ScriptOnPlayer : MonoBehaviour
         if (j == 4)
         {
             CharatorManager.instance.Destination_One_Two_Three();
-            if (flag_Of_Level_Compel = true)
+            if (flag_Of_Level_Compel)
             {
                 Invoke("DelayForLevelCompelete", 10f);
             }
