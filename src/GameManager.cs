@@ -83,14 +83,11 @@ public class GameManager : MonoBehaviour
             GameTimer -= Time.deltaTime;
             // Seconds wrap at 170, not 60; for example a GameTimer of 175.4 shows 5.
             seconds = (int)(GameTimer % 170);
-            int minutes = (int)(GameTimer / 60) % 60;
-            int hours = (int)(GameTimer / 3600) % 24;
-            string SeconndString = string.Format("{0:0}", seconds);
 
             // Once the level is complete the label freezes and the fail check below is skipped.
             if (seconds > -1 && !ScriptOnPlayer.instance.flag_Of_Level_Compel)
             {
-                TimeText.text = SeconndString;
+                TimeText.text = string.Format("{0:0}", seconds);
             }
             // The cast truncates toward zero, so -1 appears only once GameTimer reaches -1.0 or
             // below, one second after zero is shown.
