@@ -44,11 +44,11 @@ public class levelSelection : MonoBehaviour
 
 		// Unlocks buttons in list order up to and including index Number_Of_Level, which must be
 		// below the list count. With the default 0, only the first button unlocks.
-		foreach (Button point in TotalLevels1)
+		foreach (Button levelButton in TotalLevels1)
 		{
 			Debug.Log("this is level copmeleted Loop");
-			point.interactable = true;
-			if (point == TotalLevels1[PlayerPrefs.GetInt("Number_Of_Level")])
+			levelButton.interactable = true;
+			if (levelButton == TotalLevels1[PlayerPrefs.GetInt("Number_Of_Level")])
 			{
 				Debug.Log("ths is break condition");
 				break;
